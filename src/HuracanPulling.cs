@@ -98,10 +98,7 @@ public class HuracanPulling : MonoBehaviour
 
                     //The hurricane mustn't move if the player's distance to the center is lower than r <=> NonActiveRadius
                     bool Move = true;
-                    Vector2 NonActiveVector = new Vector2(NonActiveRadius,NonActiveRadius);
-                    // This is the magnitude of (R, R), which is R times root 2, about 14.14 for
-                    // 10, not R itself.
-                    float r = NonActiveVector.magnitude;
+                    float r = NonActiveRadius;
                     if (PullVector.magnitude <= r)
                     {
                         Move = false;

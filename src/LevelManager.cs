@@ -83,6 +83,11 @@ public class LevelManager : MonoBehaviour
         {
             GmRace();
         }
+
+        if (GMSeveralHuracan)
+        {
+            GmSeveralhurricanes();
+        }
     }
     
 
@@ -118,7 +123,7 @@ public class LevelManager : MonoBehaviour
 
 
     /// <summary>
-    /// Nothing here calls this; it expects every hurricane to have a Health with Owner assigned.
+    /// It expects every hurricane to have a Health with Owner assigned.
     /// </summary>
     void GmSeveralhurricanes()
     {
