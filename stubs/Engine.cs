@@ -60,7 +60,7 @@ namespace UnityEngine
                 b.started = true;
                 b.Call("Start");
             }
-            foreach (var b in behaviours.Where(b => b.enabled && b.gameObject)) b.Call("Update");
+            foreach (var b in behaviours.Where(b => b.enabled)) b.Call("Update");
             foreach (var c in coroutines.ToList())
                 if (c.at <= now && coroutines.Remove(c)) Resume(c.owner, c.routine);
             foreach (var body in Live.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))

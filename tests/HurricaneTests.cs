@@ -47,12 +47,18 @@ public class HurricaneTests : Level
         Near(new Vector2(1f, 1f), Velocity(body));
     }
 
+    static HuracanPulling Waiting(bool enabled, bool flipping)
+    {
+        var pulling = Huracan(enabled);
+        var wait = pulling.gameObject.AddComponent<WaitToActivateComponent>();
+        (wait.WaitTime, wait.WaitingToActivate, wait.FlippingOff) = (1f, !flipping, flipping);
+        return pulling;
+    }
+
     [Fact]
     public void WaitToActivateComponentTurnsThePullOnAfterWaitTime()
     {
-        var pulling = Huracan(false);
-        var wait = pulling.gameObject.AddComponent<WaitToActivateComponent>();
-        (wait.WaitTime, wait.WaitingToActivate) = (1f, true);
+        var pulling = Waiting(false, false);
         Engine.Step(0.5f);
         Engine.Step(0.5f);
         Assert.False(pulling.enabled);
@@ -63,9 +69,7 @@ public class HurricaneTests : Level
     [Fact]
     public void FlippingOffTurnsThePullOffAndOnAgain()
     {
-        var pulling = Huracan();
-        var wait = pulling.gameObject.AddComponent<WaitToActivateComponent>();
-        (wait.WaitTime, wait.FlippingOff) = (1f, true);
+        var pulling = Waiting(true, true);
         Engine.Step(0.5f);
         Engine.Step(0.5f);
         Assert.True(pulling.enabled);

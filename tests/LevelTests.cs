@@ -30,19 +30,24 @@ public class LevelTests : Level
         Assert.Equal(new[] { 1, 2, 2, 1 }, loaded);
     }
 
-    [Fact]
-    public void LevelManagerLoadsTheNextLevelWhenOnePlayerIsLeft()
+    void LoadsTheNextLevelOnceOnlyOneIsLeft(GameObject second)
     {
-        var one = Body("One", tag: "Player");
-        var two = Body("Two", tag: "Player");
-        Manager();
         Engine.Step();
-        Object.Destroy(two);
+        Object.Destroy(second);
         Engine.Step();
         Assert.Empty(loaded);
         Engine.Step();
         Assert.Equal(new[] { 1 }, loaded);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void LevelManagerLoadsTheNextLevelWhenOnePlayerIsLeft()
+    {
+        Body("One", tag: "Player");
+        var two = Body("Two", tag: "Player");
+        Manager();
+        LoadsTheNextLevelOnceOnlyOneIsLeft(two);
     }
 
     [Fact]
@@ -67,12 +72,7 @@ public class LevelTests : Level
         var two = Body("Two", tag: "Huracan");
         two.AddComponent<Health>().Owner = owner;
         Manager(false).GMSeveralHuracan = true;
-        Engine.Step();
-        Object.Destroy(two);
-        Engine.Step();
-        Assert.Empty(loaded);
-        Engine.Step();
-        Assert.Equal(new[] { 1 }, loaded);
+        LoadsTheNextLevelOnceOnlyOneIsLeft(two);
     }
 
     [Fact]

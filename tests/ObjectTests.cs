@@ -97,8 +97,7 @@ public class ObjectTests : Level
     {
         var spawner = new GameObject("Spawner").AddComponent<ObjectSpawner>();
         (spawner.Objects, spawner.num_inst, spawner.GivenTag) = (new[] { Engine.Prefab(Body("Rock")) }, 3, "Rock");
-        Engine.Step();
-        Engine.Step(2f);
+        for (int i = 0; i < 3; i++) Engine.Step(2f);
         var rocks = GameObject.FindGameObjectsWithTag("Rock");
         Assert.Equal(3, rocks.Length);
         foreach (var rock in rocks)
@@ -143,7 +142,9 @@ public class ObjectTests : Level
         var player = Body("Player", tag: "Player");
         var sound = player.AddComponent<AudioSource>();
         Enter(zone, player);
-        var rock = Enter(zone, Body("Rock"));
+        var rock = Body("Rock");
+        rock.AddComponent<AudioSource>();
+        Enter(zone, rock);
         Assert.Equal(zone.die, Assert.Single(sound.played));
         Engine.Step(0.25f);
         Assert.True(player);
