@@ -53,11 +53,11 @@ var huracan = Place("Huracán", 0, 0, "Huracan");
 huracan.AddComponent<Collider2D>();
 var pulling = huracan.AddComponent<HuracanPulling>();
 (pulling.enabled, pulling.NonActiveRadius) = (false, 1f);
-huracan.AddComponent<WaitToActivateComponent>().WaitingToActivate = true;
+var wait = huracan.AddComponent<WaitToActivateComponent>();
+(wait.WaitingToActivate, wait.WaitTime) = (true, 1f);
 var huracanHealth = huracan.AddComponent<Health>();
 (huracanHealth.Owner, huracanHealth.EnemiesThatCanDamage, huracanHealth.RespectiveEnemyDamage) =
     (one, new[] { "ObjetoNoDestructible" }, new[] { 1 });
-huracan.GetComponent<WaitToActivateComponent>().WaitTime = 1f;
 
 var safe = Place("SafeZone", 1, 1).AddComponent<SafeZone>();
 var camera = Place("Main Camera", 0, 0);
