@@ -34,7 +34,7 @@ GameObject NewPlayer(string name, float x, string control, string grab)
     p.AddComponent<AudioSource>();
     p.AddComponent<Player>();
     var move = p.AddComponent<Movement>();
-    (move.anim, move.control, move.speed) = (p.AddComponent<Animator>(), control, 1f);
+    (move.anim, move.control, move.speed) = (p.AddComponent<Animator>(), control, 10f);
     (move.top, move.bottom, move.left, move.right) = (top, bottom, left, right);
     var hands = p.AddComponent<GrabThrow>();
     (hands.Control, hands.throwSound, hands.GrababbleObjects) = (grab, whoosh, new[] { "ObjetoNoDestructible" });
@@ -52,7 +52,7 @@ box.AddComponent<Collider2D>();
 var huracan = Place("Huracán", 0, 0, "Huracan");
 huracan.AddComponent<Collider2D>();
 var pulling = huracan.AddComponent<HuracanPulling>();
-(pulling.enabled, pulling.NonActiveRadius) = (false, 1f);
+(pulling.enabled, pulling.NonActiveRadius, pulling.Mass) = (false, 1f, 100);
 var wait = huracan.AddComponent<WaitToActivateComponent>();
 (wait.WaitingToActivate, wait.WaitTime) = (true, 1f);
 var huracanHealth = huracan.AddComponent<Health>();

@@ -93,7 +93,7 @@ public class HuracanPulling : MonoBehaviour
                         gameObject.transform.position.y - AllPlayers[i].transform.position.y);
 
                     //The final velocity vector already normalized must be multiplied by the GravityAcceleration.
-                    Vector2 FinalVector = new Vector2(AllRigidBodies[i].velocity.x + PullVector.x, AllRigidBodies[i].velocity.y + PullVector.y).normalized * DirectionMultiplier * GravityAcceletarion;
+                    Vector2 FinalVector = PullVector.normalized * DirectionMultiplier * GravityAcceletarion;
 
 
                     //The hurricane mustn't move if the player's distance to the center is lower than r <=> NonActiveRadius
@@ -107,7 +107,7 @@ public class HuracanPulling : MonoBehaviour
 
                     if (Move)
                     {
-                        AllRigidBodies[i].velocity = new Vector2(AllRigidBodies[i].velocity.x + FinalVector.x, AllRigidBodies[i].velocity.y + FinalVector.y);
+                        AllRigidBodies[i].velocity = new Vector2(AllRigidBodies[i].velocity.x + FinalVector.x * Time.deltaTime, AllRigidBodies[i].velocity.y + FinalVector.y * Time.deltaTime);
                     }
                 
                 }

@@ -121,8 +121,8 @@ public class Movement : MonoBehaviour
 
 
         // Adds to the current velocity rather than replacing it, so holding a key keeps
-        // accelerating by speed each frame unless drag or collisions slow the body.
-        player1.velocity = new Vector2(player1.velocity.x + decisor.x, player1.velocity.y + decisor.y);
+        // accelerating by speed per second unless drag or collisions slow the body.
+        player1.velocity = new Vector2(player1.velocity.x + decisor.x * Time.deltaTime, player1.velocity.y + decisor.y * Time.deltaTime);
 
     }
 

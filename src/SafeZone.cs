@@ -33,6 +33,6 @@ public class SafeZone : MonoBehaviour
             gameObject.transform.position.y - Huracan.transform.position.y).normalized * GravityAccel * CancelCoeficient;
 
         // Throws for colliders without a Rigidbody2D.
-        rb2D.velocity = new Vector2(rb2D.velocity.x + PullVector.x, rb2D.velocity.y + PullVector.y);
+        rb2D.velocity = new Vector2(rb2D.velocity.x + PullVector.x * Time.deltaTime, rb2D.velocity.y + PullVector.y * Time.deltaTime);
     } 
 }

@@ -17,8 +17,8 @@ public class HurricaneTests : Level
         var near = Body("Near", 0f, 8f, "Player");
         var rock = Body("Rock", 12f, 0f);
         Huracan();
-        Engine.Step();
-        Near(new Vector2(-10f / 144f, 0f), Velocity(far));
+        Engine.Step(0.5f);
+        Near(new Vector2(-10f / 144f * 0.5f, 0f), Velocity(far));
         Assert.Equal(Vector2.zero, Velocity(near));
         Assert.Equal(Vector2.zero, Velocity(rock));
     }
@@ -29,7 +29,7 @@ public class HurricaneTests : Level
         var player = Body("Player", 0f, -20f, "Player");
         Huracan().Pull = false;
         Engine.Step();
-        Near(new Vector2(0f, -10f / 400f), Velocity(player));
+        Near(new Vector2(0f, -10f / 400f * 0.1f), Velocity(player));
     }
 
     [Fact]
@@ -44,7 +44,7 @@ public class HurricaneTests : Level
         body.GetComponent<Rigidbody2D>().velocity = new Vector2(1f, 0f);
         Engine.Step();
         zone.SendMessage("OnTriggerStay2D", body.GetComponent<Collider2D>());
-        Near(new Vector2(1f, 1f), Velocity(body));
+        Near(new Vector2(1f, 0.1f), Velocity(body));
     }
 
     static HuracanPulling Waiting(bool enabled, bool flipping)

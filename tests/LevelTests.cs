@@ -123,14 +123,14 @@ public class LevelTests : Level
         Assert.Equal(1, move.anim.GetInteger("Direction"));
         Engine.Press(KeyCode.W);
         Engine.Step();
-        Assert.Equal(new Vector2(36f, 12f), Velocity(player));
+        Near(new Vector2(3.6f, 1.2f), Velocity(player));
         Assert.Equal(3, move.anim.GetInteger("Direction"));
 
         player.SendMessage("OnCollisionEnter2D", new Collision2D(move.right.gameObject));
         Engine.Step();
-        Assert.Equal(new Vector2(36f, 24f), Velocity(player));
+        Near(new Vector2(3.6f, 2.4f), Velocity(player));
         player.SendMessage("OnCollisionExit2D", new Collision2D(move.right.gameObject));
         Engine.Step();
-        Assert.Equal(new Vector2(48f, 36f), Velocity(player));
+        Near(new Vector2(4.8f, 3.6f), Velocity(player));
     }
 }
