@@ -91,11 +91,11 @@ public class GrabThrow : MonoBehaviour
         // is reported.
         if (Input.GetKeyDown(Grab) && CanBeGrabbed && !grabbed)
         {
-            GameObject BobSinclair = collision.gameObject;
+            GameObject GrabbedObject = collision.gameObject;
             
-            if (BobSinclair)
+            if (GrabbedObject)
             {
-                rb2D = BobSinclair.GetComponent<Rigidbody2D>();
+                rb2D = GrabbedObject.GetComponent<Rigidbody2D>();
             }
 
             grabbed = true;
