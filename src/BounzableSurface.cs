@@ -30,9 +30,9 @@ public class BounzableSurface : MonoBehaviour
             // The local right axis is passed as the normal, so the surface must be rotated to
             // match.
             Vector2 SurfaceVector = gameObject.transform.right;
-            Vector2 PetitionVector = Vector2.Reflect(VelocityVector, SurfaceVector);
+            Vector2 ReflectedVector = Vector2.Reflect(VelocityVector, SurfaceVector);
             // For example, a velocity of (4, 0) against the normal (1, 0) becomes (-2, 0).
-            rb.velocity = new Vector2(PetitionVector.x, PetitionVector.y) * PowerLoss;
+            rb.velocity = ReflectedVector * PowerLoss;
         }
     }
     
