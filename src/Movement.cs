@@ -18,7 +18,7 @@ public class Movement : MonoBehaviour
     public float speed = 12.0f;
 
 
-    private Rigidbody2D player1;
+    private Rigidbody2D rb2D;
     //Movement keys
     private KeyCode Up, Down, Left, Right;
 
@@ -46,7 +46,7 @@ public class Movement : MonoBehaviour
     void Start()
     {
 
-        player1 = GetComponent<Rigidbody2D>();
+        rb2D = GetComponent<Rigidbody2D>();
 
         //Control-type-dependant
         if(control == "ARROWS")
@@ -109,7 +109,7 @@ public class Movement : MonoBehaviour
             anim.SetInteger("Direction", 4);
             last_state = 4;
         }
-        else if(player1.velocity == Vector2.zero)
+        else if(rb2D.velocity == Vector2.zero)
         {
             // Idle animation states are the movement state plus four, so 1 to 4 map to 5 to 8.
             anim.SetInteger("Direction", last_state + 4);
@@ -122,7 +122,7 @@ public class Movement : MonoBehaviour
 
         // Adds to the current velocity rather than replacing it, so holding a key keeps
         // accelerating by speed per second unless drag or collisions slow the body.
-        player1.velocity = new Vector2(player1.velocity.x + decisor.x * Time.deltaTime, player1.velocity.y + decisor.y * Time.deltaTime);
+        rb2D.velocity = new Vector2(rb2D.velocity.x + decisor.x * Time.deltaTime, rb2D.velocity.y + decisor.y * Time.deltaTime);
 
     }
 
