@@ -13,14 +13,14 @@ public class WaitToActivateComponent : MonoBehaviour
     public bool FlippingOff;
 
     bool CanActivate = true;
-    bool CanActivate2 = true;
+    bool CanFlipOff = true;
 
     // Update is called once per frame
     void Update()
     {
         // Both coroutines have to be idle before either restarts, so with both modes on, each
         // cycle waits for the longer one.
-        if(CanActivate && CanActivate2)
+        if(CanActivate && CanFlipOff)
         {
             if (WaitingToActivate)
             {
@@ -51,12 +51,12 @@ public class WaitToActivateComponent : MonoBehaviour
 
     IEnumerator flippingOff()
     {
-        CanActivate2 = false;
+        CanFlipOff = false;
         // One cycle is WaitTime on, then WaitTime off, then it turns back on.
         yield return new WaitForSeconds(WaitTime);
         gameObject.GetComponent<HuracanPulling>().enabled = false;
         yield return new WaitForSeconds(WaitTime);
         gameObject.GetComponent<HuracanPulling>().enabled = true;
-        CanActivate2 = true;
+        CanFlipOff = true;
     } 
 }
