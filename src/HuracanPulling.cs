@@ -96,10 +96,9 @@ public class HuracanPulling : MonoBehaviour
                     Vector2 FinalVector = PullVector.normalized * DirectionMultiplier * GravityAcceletarion;
 
 
-                    //The hurricane mustn't move if the player's distance to the center is lower than r <=> NonActiveRadius
+                    //The hurricane mustn't move if the player's distance to the center is lower than NonActiveRadius
                     bool Move = true;
-                    float r = NonActiveRadius;
-                    if (PullVector.magnitude <= r)
+                    if (PullVector.magnitude <= NonActiveRadius)
                     {
                         Move = false;
                     }

@@ -53,9 +53,7 @@ public class ObjectSpawner : MonoBehaviour
             // The integer overload excludes the max, so the index stays inside Objects; an empty
             // array throws.
             rand = Random.Range(0, Objects.Length);
-            GameObject newPrefab = Objects[rand];
-
-            obj = newPrefab;
+            obj = Objects[rand];
             
 
 
